@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TankMovement : MonoBehaviour
+{
+    public float health;
+}
