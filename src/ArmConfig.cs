@@ -106,9 +106,9 @@ public class ArmConfig : MonoBehaviour
 
 
         }
-        // Respaces every limb except the last remaining one, which keeps its stored angle.
+        // Respaces every remaining limb, the last one included.
         if (remove)
-            for (int i = 0; i < LimbCount - 1; i++)
+            for (int i = 0; i < LimbCount; i++)
         {
             LimbRoot[i] = 360 / LimbCount * (i + 1);
             LimbList[i].transform.localPosition = new Vector3(Mathf.Cos(LimbRoot[i] / 180 * Mathf.PI) * Radius, Mathf.Sin(LimbRoot[i] / 180 * Mathf.PI) * Radius, 0);
