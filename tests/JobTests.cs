@@ -333,12 +333,14 @@ public class JobTests
     }
 
     [Fact]
-    public void TreesSortByHeightAndSticksFaceARandomWay()
+    public void TreesSortByHeightAndItemsFaceARandomWay()
     {
         Open();
         Assert.Equal(2, Program.Tree.transform.position.y);
         Assert.Equal(3980, Program.Tree.render.sortingOrder);
-        Assert.NotEqual(0, GameObject.FindGameObjectWithTag("Item").transform.eulerAngles.z);
+        GameObject item = Spawn(EnemyPrefab.GetComponent<EnemyMovement>().Drops[1], new Vector3(5, 5));
+        Engine.Frame(Program.FrameTime);
+        Assert.NotEqual(0, item.transform.eulerAngles.z);
     }
 
     [Fact]

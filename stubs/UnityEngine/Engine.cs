@@ -172,7 +172,7 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             Component component = (Component)Activator.CreateInstance(type);
             component.gameObject = this;
