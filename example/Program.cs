@@ -65,7 +65,7 @@ public static class Program
             + " | wave " + Spawner.currWave + ", enemies " + GameObject.FindGameObjectsWithTag("Enemy").Length
             + ", bullets " + GameObject.FindGameObjectsWithTag("Bullet").Length
             + ", blood " + GameObject.FindGameObjectsWithTag("Blood").Length
-            + " | music " + (Music.isPlaying ? Music.clip.name : "none"));
+            + " | music " + Music.clip.name);
     }
 
     static GameObject Make(string name, string tag, GameObject parent)
@@ -97,7 +97,7 @@ public static class Program
 
         GameObject canvas = Make("Canvas", "Canvas", null);
         Ui = canvas.AddComponent<UiManager>();
-        Ui.TimerText = Make("Timer", "Untagged", canvas).AddComponent<TMPro.TextMeshProUGUI>();
+        Ui.TimerText = Make("Timer", "Untagged", canvas).AddComponent<TextMeshProUGUI>();
         Ui.MainMenu = Make("MainMenu", "Untagged", canvas);
 
         GameObject playerBullet = Make("PlayerBullet", "Bullet", prefabs);
