@@ -61,7 +61,7 @@ public class ArmConfig : MonoBehaviour
         // 360.
         for (int i = 0; i < LimbCount - 1; i++)
         {
-            LimbRoot[i] = 360 / LimbCount * (i + 1);
+            LimbRoot[i] = 360f / LimbCount * (i + 1);
             LimbList[i].transform.localPosition = new Vector3(Mathf.Cos(LimbRoot[i] / 180 * Mathf.PI) * Radius, Mathf.Sin(LimbRoot[i] / 180 * Mathf.PI) * Radius, 0);
             LimbList[i].transform.localEulerAngles = new Vector3(0, 0, LimbRoot[i]);
         }
@@ -110,7 +110,7 @@ public class ArmConfig : MonoBehaviour
         if (remove)
             for (int i = 0; i < LimbCount; i++)
         {
-            LimbRoot[i] = 360 / LimbCount * (i + 1);
+            LimbRoot[i] = 360f / LimbCount * (i + 1);
             LimbList[i].transform.localPosition = new Vector3(Mathf.Cos(LimbRoot[i] / 180 * Mathf.PI) * Radius, Mathf.Sin(LimbRoot[i] / 180 * Mathf.PI) * Radius, 0);
             LimbList[i].transform.localEulerAngles = new Vector3(0, 0, LimbRoot[i]);
                 Debug.Log(LimbList[i].transform.position.x.ToString() + ", 0, " + LimbList[i].transform.position.y.ToString());

@@ -83,8 +83,8 @@ public class EnemySpawner : MonoBehaviour
     // 2. Pick and create a random enemy.
     // 3. Deduct the cost of the wave.
     List<GameObject> generatedEnemies = new List<GameObject>();
-    // Runs until the budget is spent and a pick does not fit. While fewer than 50 enemies are
-    // listed, zero-cost enemies can still be added after the budget hits 0.
+    // Runs until the budget is spent and a pick does not fit, or no enemy fits what is left. While
+    // fewer than 50 enemies are listed, zero-cost enemies can still be added after the budget hits 0.
     while (waveValue > 0 || generatedEnemies.Count < 50)
     {
         int randEnemyId = Random.Range(0, enemies.Count);  // Chooses a random number between 0 and the length of the list of enemies.
@@ -95,7 +95,7 @@ public class EnemySpawner : MonoBehaviour
             generatedEnemies.Add(enemies[randEnemyId].enemyPrefab); // Adds to our list of enemies to spawn
             waveValue -= randEnemyCost; //Subtracts the cost of the chosen enemy from the wave value.
         }   
-        else if (waveValue <= 0)
+        else if (waveValue <= 0 || !enemies.Exists(e => e.cost <= waveValue))
         {
             break;  //Breaks out of while loop and continues on.
         }

@@ -303,6 +303,12 @@ public class JobTests
         spawner.currWave = 3;
         spawner.GenerateWave();
         Assert.Equal(15, spawner.enemiesToSpawn.Sum(e => spawner.enemies.First(kind => kind.enemyPrefab == e).cost));
+        // Wave 1 buys two enemies at cost 2; the point left fits none, and the wave still ends.
+        spawner.enemies.RemoveAt(0);
+        spawner.enemies[0].cost = 2;
+        spawner.currWave = 1;
+        Assert.True(System.Threading.Tasks.Task.Run(spawner.GenerateWave).Wait(2000));
+        Assert.Equal(2, spawner.enemiesToSpawn.Count);
     }
 
     [Fact]
