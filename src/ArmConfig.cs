@@ -18,7 +18,7 @@ public class ArmConfig : MonoBehaviour
     public int GunCount;
     public int DogCount;
     public float Radius;
-    private GameObject Skibidi;
+    private GameObject NewLimb;
     void Start()
     {
     }
@@ -36,20 +36,20 @@ public class ArmConfig : MonoBehaviour
         LimbRoot.Add(360);
         if (Type == 0)
         {
-            Skibidi = Instantiate(Limb, gameObject.transform);
+            NewLimb = Instantiate(Limb, gameObject.transform);
             Freecount += 1;
         }
         if (Type == 1)
         {
-            Skibidi = Instantiate(GunLimb, gameObject.transform);
+            NewLimb = Instantiate(GunLimb, gameObject.transform);
             GunCount += 1;
         }
         if (Type == 2)
         {
-            Skibidi = Instantiate(DogLimb, gameObject.transform);
+            NewLimb = Instantiate(DogLimb, gameObject.transform);
             DogCount += 1;
         }
-        LimbList.Add(Skibidi);
+        LimbList.Add(NewLimb);
         // Angles are stored in degrees, and /180*PI converts them to radians for Cos and Sin.
         LimbList[LimbCount - 1].transform.localPosition = new Vector3(Mathf.Cos(LimbRoot[LimbCount - 1] / 180 * Mathf.PI) * Radius, Mathf.Sin(LimbRoot[LimbCount - 1] / 180 * Mathf.PI) * Radius, 0);
         LimbList[LimbCount - 1].transform.localEulerAngles = new Vector3(0, 0, LimbRoot[LimbCount - 1]);
