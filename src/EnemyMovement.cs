@@ -57,8 +57,7 @@ public class EnemyMovement : MonoBehaviour
     private void LookAtPlayer()
     {
         Vector2 lookDirection = (new Vector2(Player.transform.position.x, Player.transform.position.y) - (Vector2)transform.position).normalized;
-        Vector2 bulletup = lookDirection;
-        transform.up = bulletup;
+        transform.up = lookDirection;
 
     }
 }

@@ -35,8 +35,7 @@ public class PlayerMovement : MonoBehaviour
     {
         // Faces the mouse pointer in world space.
         Vector2 lookDirection = ( (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition) - (Vector2)transform.position).normalized;
-        Vector2 bulletup = lookDirection;
-        transform.up = bulletup;
+        transform.up = lookDirection;
     }
     private void OnTriggerEnter2D(Collider2D collision)
     {
