@@ -78,9 +78,9 @@ public class ArmCountManager : MonoBehaviour
             GameObject.FindGameObjectWithTag("Canvas").GetComponent<UiManager>().Pause();
             return;
         }
-        armChance = ((float)arms) / ((float)total);
-        gunChance = ((float)guns) / ((float)total) + armChance;
-        headChance = ((float)heads) / ((float)total) + gunChance;
+        armChance = (float)arms / total;
+        gunChance = (float)guns / total + armChance;
+        headChance = (float)heads / total + gunChance;
         tempRand = Random.value;
 
         if (tempRand < armChance)
