@@ -22,12 +22,12 @@ public class PlayerMovement : MonoBehaviour
         if (Input.GetAxisRaw("Horizontal") == 0 && Input.GetAxisRaw("Vertical") == 0)
         {
             rb.velocity = new Vector3(0, 0, 0);
-            gåLyd.mute = (true);
+            gåLyd.mute = true;
 
         }
         else
         {
-            gåLyd.mute = (false);
+            gåLyd.mute = false;
         }
         LookAtCamera();
     }
